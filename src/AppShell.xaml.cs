@@ -11,7 +11,6 @@ using TortaTor.Views;
 
 namespace TortaTor
 {
-    [XamlFilePath("AppShell.xaml")]
     public partial class AppShell : MyCustomShell
     {
         private readonly ShellItem _originalShell;
