@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using TortaTor.Models;
 using TortaTor.Services;
 using TortaTor.Stubs;
+using TortaTor.ViewModels;
 using TortaTor.Views;
 using Xamarin.Forms;
 using Xunit;
@@ -103,9 +104,13 @@ namespace TortaTor.Tests
         {
             var center = new DeviceNotificationCenter(true, false, false);
             SettingsPage settings = SettingsOf(Start(center));
+            var viewModel = (SettingsViewModel)settings.BindingContext;
+            bool everEnabled = false;
+            viewModel.PropertyChanged += (sender, args) => everEnabled |= viewModel.NotificationsEnabled;
 
             SwitchOf(settings).IsToggled = true;
 
+            Assert.False(everEnabled);
             Assert.False(center.IsAuthorized);
             Assert.False(SwitchOf(settings).IsToggled);
             Assert.Empty(center.Pending);

@@ -96,6 +96,7 @@ namespace TortaTor.Views
                     _viewModel.NotificationsEnabled = isAuthorized;
                     Switch = isAuthorized;
                     RefreshDeviceAndUserSettingsInViewModel();
+                    return;
                 }
                 
                 _viewModel.NotificationsEnabled = args.Value;
