@@ -143,9 +143,8 @@ namespace TortaTor.Views
         
         private void DebugNotification(object sender, EventArgs e)
         {
-            _notificationService?.SendNotification("The LanmeVik", "Step into the unknown!", TimeSpan.FromSeconds(6f));
-            _notificationService?.SendNotification("SECOND Message", "Looking good!", TimeSpan.FromSeconds(12f));
-            return;
+            _notificationService?.SendNotification("The LanmeVik", "Step into the unknown!", TimeSpan.FromSeconds(6));
+            _notificationService?.SendNotification("SECOND Message", "Looking good!", TimeSpan.FromSeconds(12));
         }
 
         private void RefreshDeviceAndUserSettingsInViewModel()
